@@ -81,8 +81,7 @@ string DecryptString(string text){
     if (text.Length==0){
         return string.Empty;
     }
-    byte[] input;
-    input = System.Convert.FromBase64String(text);
+    byte[] input = System.Convert.FromBase64String(text);
     var rijndaelKey= new System.Security.Cryptography.RijndaelManaged();
     rijndaelKey.KeySize = 128;
     rijndaelKey.BlockSize = 128;
